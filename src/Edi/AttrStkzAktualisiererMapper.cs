@@ -1,0 +1,136 @@
+using ElvoNex.Datenzugriff.Edi.Interfaces;
+using GlobaleDefinitionen;
+using GlobaleDefinitionen.WebService;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+
+namespace ElvoNex.Datenzugriff.Edi
+{
+    /// <summary>
+    /// Ersetzt in attr.stkz-Feldern sap-Sortimentsbezeichnungen durch eine eDiReDa-interne Zahl, um Konflikten mit Transparency vorzubeugen.
+    /// </summary>
+    public class AttrStkzAktualisiererMapper : DatenMapper<IAbbildung>, IAttrStkzAktualisiererMapper
+    {
+        /// <summary>
+        /// Returned on success so the caller knows the name of the global temp table it can join
+        /// against.
+        /// </summary>
+        private const string _Parameter = "##sortean";
+
+        private string _SqlStatementAktualisiereArtikelSortimentskennzeichen;
+
+        protected override void _DefiniereZusaetzlicheSqlStatements()
+        {
+            // The VALUES rows are appended later; creating the table in the same batch means a
+            // second call on the same connection fails while ##sortean still exists.
+            _SqlStatementAktualisiereArtikelSortimentskennzeichen = @"
+CREATE TABLE ##sortean (ean varchar(50), stkz varchar(6))
+INSERT INTO ##sortean values ";
+        }
+
+        ///  <see cref="IAttrStkzAktualisiererMapper"/>
+        public Ergebnis<string> AktualisiereArtikelSortimentskennzeichen(ServerParameter serverparameter, IList<StkzEan> eansMitStkz)
+        {
+            try
+            {
+                // Entries with stkz longer than six characters are removed from the caller's list
+                // itself, because the column is varchar(6).
+                var stkzListeBereinigt = _PruefeStkzAufLaenge(eansMitStkz, serverparameter.UserId);
+                var eanParameter = new List<IDataParameter>();
+                var eansStkzTeilStatement = _HoleEansStkzTeilStatement(stkzListeBereinigt, eanParameter);
+                // With an empty list the statement ends in "values " with no rows, the batch fails
+                // and the catch below turns it into an error result.
+                _FuehreStatementAus(serverparameter, eansStkzTeilStatement, eanParameter);
+
+            }
+            catch (Exception e)
+            {
+                // Any failure, including SQL errors, is returned as a result instead of thrown.
+                return Ergebnis<string>.UnerwarteterFehler(new FehlerObjekt(e.Message));
+            }
+            return Ergebnis<string>.Erfolg(_Parameter);
+        }
+
+        private void _FuehreStatementAus(ServerParameter serverparameter, string statement, IList<IDataParameter> eanParameter)
+        {
+            // The row list holds only parameter names, so values never enter the SQL text.
+            var gesamtstatement = _SqlStatementAktualisiereArtikelSortimentskennzeichen + statement;
+            var parameterListe = new List<IDataParameter>
+                {
+                    Abfragen.ErzeugeParameter("@Mandant", serverparameter.Mandant)
+                };
+            parameterListe.AddRange(eanParameter);
+            IDataParameter[] parameter = parameterListe.ToArray();
+            Abfragen.FuehreStatementAus(serverparameter, gesamtstatement, parameter);
+        }
+
+        /// <summary>
+        /// Mutates eansMitStkz in place and returns the same list; ToList snapshots it so removal
+        /// inside the loop does not break the enumeration.
+        /// </summary>
+        private IEnumerable<StkzEan> _PruefeStkzAufLaenge(IList<StkzEan> eansMitStkz, string userId)
+        {
+            var rueckgabeDarstellungFalscherStkz = false;
+            var meldungsumpfBeiFalschenStkz = "Artikel mit folgende Eans existiern nicht: ";
+            foreach (var stkzEan in eansMitStkz.ToList().Where(stkzEan => stkzEan.Stkz != null && stkzEan.Stkz.Length > 6))
+            {
+                meldungsumpfBeiFalschenStkz += $"{stkzEan.Stkz}, ";
+                eansMitStkz.Remove(stkzEan);
+                rueckgabeDarstellungFalscherStkz = true;
+            }
+
+            // Strips the trailing ", " left by the loop, e.g. "a, b, " becomes "a, b".
+            var mitNichtZulaessigemStsSchlussKommaUndLeerzeichen = meldungsumpfBeiFalschenStkz.TrimEnd(new Char[] { ' ' });
+            meldungsumpfBeiFalschenStkz = mitNichtZulaessigemStsSchlussKommaUndLeerzeichen.TrimEnd(new Char[] { ',' });
+
+            // Logs only when at least one entry was removed.
+            if (rueckgabeDarstellungFalscherStkz)
+            {
+                LogSchreiber.SchreibeLogEintrag(LogLevel.Fehler, meldungsumpfBeiFalschenStkz, userId, "TaskAusfuehrer");
+            }
+
+            return eansMitStkz;
+        }
+
+        private string _HoleEansStkzTeilStatement(IEnumerable<StkzEan> eansMitStkz, IList<IDataParameter> eanParameter)
+        {
+            string rueckgabebereitung = string.Empty;
+            var index = 0;
+            foreach (var stkzEan in eansMitStkz)
+            {
+                var stkzElement = $"(@Ean{index}, @Stkz{index}), ";
+                // Null values are sent as empty strings.
+                eanParameter.Add(Abfragen.ErzeugeParameter($"@Ean{index}", (object)stkzEan.Ean ?? string.Empty));
+                eanParameter.Add(Abfragen.ErzeugeParameter($"@Stkz{index}", stkzEan.Stkz ?? string.Empty));
+                rueckgabebereitung += stkzElement;
+                index++;
+            }
+
+            var mitNichtZulaessigemSchlussKommaUndLeerzeichen = rueckgabebereitung.TrimEnd(new Char[] { ' ' });
+            rueckgabebereitung = mitNichtZulaessigemSchlussKommaUndLeerzeichen.TrimEnd(new Char[] { ',' });
+
+            return rueckgabebereitung;
+        }
+
+        protected override void _PruefeSchluesselFelder(IAbbildung element)
+        {
+            throw new NotImplementedException();
+        }
+
+        protected override void _DefiniereGenerierteSqlStatements()
+        {
+        }
+
+        protected override IDataParameter[] _ErstelleParameterListeFuerLoeschung(IAbbildung element)
+        {
+            throw new NotImplementedException();
+        }
+
+        protected override IDataParameter[] _ErstelleParameterListeFuerSpeicherung(IAbbildung element)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}
