@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using System.Data;
-using ElvoNex.Berechtigung.Rechteverwaltung.Backend;
 using GlobaleDefinitionen;
 
 namespace ElvoNex.Datenzugriff

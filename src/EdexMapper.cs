@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Linq;
-using ElvoNex.Berechtigung.Rechteverwaltung.Backend;
 using GlobaleDefinitionen;
 
 namespace ElvoNex.Datenzugriff

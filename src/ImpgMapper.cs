@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using ElvoNex.Berechtigung.Rechteverwaltung.Backend;
 using GlobaleDefinitionen;
 
 namespace ElvoNex.Datenzugriff
