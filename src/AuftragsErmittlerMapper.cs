@@ -61,6 +61,7 @@ namespace ElvoNex.Datenzugriff
         public override Auftrag ErzeugeDatenObjektAus(IDataRecord datensatz)
         {
             _ErstelleAuftrag(datensatz);
+            if (_AktuellerAuftrag == null) { return null; }
             _ErstelleAuftragsposition(datensatz);
             _ErstelleAuftragemenge(datensatz);
 
@@ -79,11 +80,12 @@ namespace ElvoNex.Datenzugriff
             _BestellNr = bestellNr;
             _LfdNr = 0;
             _KeyFili = -1;
-            // Past the limit the row is not added, but _AktuellerAuftrag still points at the last
-            // kept order, so later positions and quantities attach to it.
+            // Past the limit the order is not added and _AktuellerAuftrag is cleared, so its
+            // positions and quantities are skipped as well.
             if (_Auftragsliste.Count >= MaxCountBestNr)
             {
                 _LogEintragErstellen();
+                _AktuellerAuftrag = null;
                 return;
             }
 
