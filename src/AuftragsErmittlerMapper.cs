@@ -186,10 +186,8 @@ namespace ElvoNex.Datenzugriff
 
         protected override void _DefiniereGenerierteSqlStatements()
         {
-            // TOP 30 limits joined rows, not orders, so fewer orders than MaxCountBestNr can come
-            // back and the last order may be cut off partway.
             _SqlHoleAuftragsdaten = @"
-SELECT TOP 30 BKOP_BESTNR,
+SELECT BKOP_BESTNR,
        BKOP_EDITDAT AS STANDVOM,
        BKOP_AUFTRAGSNR,
        BKOP_MEMO,
@@ -252,7 +250,7 @@ SELECT TOP 30 BKOP_BESTNR,
  INNER JOIN DBO.FILI ON FILI_MANDANT = BKOP_MANDANT 
    AND FILI_KEY_FILI = BPAG_KEY_FILI
 <<PlatzhalterWhere>>
-ORDER BY BKOP_BESTNR, BPAR_KEY_AGRU, BPAR_KEY_AAUS, BPAR_LFD_NR, BPAG_POS_REF";
+ORDER BY BKOP_BESTNR, BPAR_KEY_AGRU, BPAR_KEY_AAUS, BPAR_LFD_NR, BPAG_KEY_FILI, BPAG_POS_REF";
         }
 
         protected override IDataParameter[] _ErstelleParameterListeFuerLoeschung(Auftrag element)

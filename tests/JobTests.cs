@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Text.RegularExpressions;
+using ElvoNex.Backend;
 using ElvoNex.Datenzugriff;
 using ElvoNex.Datenzugriff.Edi;
 using ElvoNex.Datenzugriff.Edi.Interfaces;
@@ -59,6 +61,16 @@ namespace Backend.Tests
 
             IList<Auftrag> gefiltert = mapper.ErmittleAuftraegeFuer(_Sp, new Auswahl { Filter = new List<Filterkriterium> { Filter("BKOP_BESTNR", 2) } });
             Assert.Equal(2, Assert.Single(gefiltert).BestellNr);
+
+            // Mehr als 30 Zeilen, und die letzte Bestellung liefert an zwei Filialen je zwei Größen.
+            for (int bestNr = 3; bestNr <= 16; bestNr++) { Bestellung(bestNr, 1, 2); }
+            Sql("INSERT INTO dbo.fili VALUES (1, 6, 4, 'Filiale 2')");
+            Sql("INSERT INTO dbo.bpag VALUES (1, 16, 1, 100, 1, 6, 20, 1, 3, 10, 11.9, 9, 29.9, 25.1, 1, 0), (1, 16, 1, 100, 1, 6, 20, 2, 3, 10, 11.9, 9, 29.9, 25.1, 1, 0)");
+
+            IList<Auftrag> alle = mapper.ErmittleAuftraegeFuer(_Sp, new Auswahl());
+            Assert.Equal(16, alle.Count);
+            Assert.Equal(new[] { 5, 6 }, alle[15].Auftragspositionen.Select(p => p.KeyFili));
+            Assert.All(alle[15].Auftragspositionen, p => Assert.Equal(new[] { "S", "M" }, p.Auftragsmengen.Select(m => m.Groesse)));
         }
 
         [Fact]
@@ -235,19 +247,50 @@ namespace Backend.Tests
         public void AttrStkz_SchreibtDieEansInDieTemporaereTabelle()
         {
             AttrStkzAktualisiererMapper mapper = new AttrStkzAktualisiererMapper();
+            mapper.Abfragen = new AbfragenAusfuehrer(new ZugriffMitSqlServerGrenze());
             List<StkzEan> eans = new List<StkzEan> { new StkzEan { Ean = "4001", Stkz = "12" }, new StkzEan { Ean = "4002", Stkz = "1234567" }, new StkzEan { Ean = "4003" } };
 
             Ergebnis<string> ergebnis = mapper.AktualisiereArtikelSortimentskennzeichen(_Sp, eans);
 
             Assert.Null(ergebnis.Fehler);
-            Assert.Equal("##sortean", ergebnis.Wert);
+            Assert.StartsWith("##sortean", ergebnis.Wert);
+            Assert.NotEqual(ergebnis.Wert, new AttrStkzAktualisiererMapper().AktualisiereArtikelSortimentskennzeichen(_Sp, eans).Wert);
             Assert.Equal(2, eans.Count);
+            Assert.Equal(new[] { "4001=12", "4003=" }, TabellenZeilen(mapper, ergebnis.Wert));
+
+            // Ein zweiter Aufruf ersetzt die Tabelle, auch mit mehr Zeilen als eine VALUES-Liste fasst.
+            List<StkzEan> viele = Enumerable.Range(0, 1500).Select(i => new StkzEan { Ean = "5" + i.ToString("D4"), Stkz = "1" }).ToList();
+            Assert.Null(mapper.AktualisiereArtikelSortimentskennzeichen(_Sp, viele).Fehler);
+            Assert.Equal(1500, TabellenZeilen(mapper, ergebnis.Wert).Count);
+        }
+
+        private List<string> TabellenZeilen(AttrStkzAktualisiererMapper mapper, string tabelle)
+        {
             List<string> zeilen = new List<string>();
-            using (IDataReader reader = mapper.Abfragen.ErstelleReader(_Sp, "SELECT ean, stkz FROM ##sortean ORDER BY ean", null, CommandType.Text))
+            using (IDataReader reader = mapper.Abfragen.ErstelleReader(_Sp, "SELECT ean, stkz FROM " + tabelle + " ORDER BY ean", null, CommandType.Text))
             {
                 while (reader.Read()) { zeilen.Add(reader.GetString(0) + "=" + reader.GetString(1)); }
             }
-            Assert.Equal(new[] { "4001=12", "4003=" }, zeilen);
+            return zeilen;
+        }
+
+        /// <summary>
+        /// Der Datenzugriff der Tests, der wie SQL Server mehr als 1000 Zeilen in einer VALUES-Liste abweist.
+        /// </summary>
+        private class ZugriffMitSqlServerGrenze : IDbZugriff
+        {
+            private readonly IDbZugriff _Zugriff = DatenzugriffFabrik.Erzeuge<IDbZugriff>();
+
+            public IDbCommand ErzeugeBefehl(string sqlStatement)
+            {
+                if (Regex.Matches(sqlStatement, @"\(@Ean\d+,").Count > 1000) { throw new DataException("more than 1000 row values"); }
+                return _Zugriff.ErzeugeBefehl(sqlStatement);
+            }
+
+            public IDataParameter ErzeugeParameter(string name, object wert)
+            {
+                return _Zugriff.ErzeugeParameter(name, wert);
+            }
         }
     }
 }

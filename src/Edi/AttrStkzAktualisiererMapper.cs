@@ -15,19 +15,25 @@ namespace ElvoNex.Datenzugriff.Edi
     {
         /// <summary>
         /// Returned on success so the caller knows the name of the global temp table it can join
-        /// against.
+        /// against; one name per mapper, so that calls over other connections do not meet it.
         /// </summary>
-        private const string _Parameter = "##sortean";
+        private readonly string _Parameter = "##sortean" + Guid.NewGuid().ToString("N");
+
+        /// <summary>
+        /// SQL Server takes at most 1000 rows in one VALUES list.
+        /// </summary>
+        private const int _MaxZeilen = 1000;
 
         private string _SqlStatementAktualisiereArtikelSortimentskennzeichen;
 
         protected override void _DefiniereZusaetzlicheSqlStatements()
         {
-            // The VALUES rows are appended later; creating the table in the same batch means a
-            // second call on the same connection fails while ##sortean still exists.
-            _SqlStatementAktualisiereArtikelSortimentskennzeichen = @"
-CREATE TABLE ##sortean (ean varchar(50), stkz varchar(6))
-INSERT INTO ##sortean values ";
+            // The VALUES rows are appended later; a table left by an earlier call on the same
+            // connection is dropped first.
+            _SqlStatementAktualisiereArtikelSortimentskennzeichen = $@"
+DROP TABLE IF EXISTS {_Parameter};
+CREATE TABLE {_Parameter} (ean varchar(50), stkz varchar(6))
+INSERT INTO {_Parameter} values ";
         }
 
         ///  <see cref="IAttrStkzAktualisiererMapper"/>
@@ -37,12 +43,17 @@ INSERT INTO ##sortean values ";
             {
                 // Entries with stkz longer than six characters are removed from the caller's list
                 // itself, because the column is varchar(6).
-                var stkzListeBereinigt = _PruefeStkzAufLaenge(eansMitStkz, serverparameter.UserId);
-                var eanParameter = new List<IDataParameter>();
-                var eansStkzTeilStatement = _HoleEansStkzTeilStatement(stkzListeBereinigt, eanParameter);
-                // With an empty list the statement ends in "values " with no rows, the batch fails
-                // and the catch below turns it into an error result.
-                _FuehreStatementAus(serverparameter, eansStkzTeilStatement, eanParameter);
+                var stkzListeBereinigt = _PruefeStkzAufLaenge(eansMitStkz, serverparameter.UserId).ToList();
+                var anfang = 0;
+                do
+                {
+                    var eanParameter = new List<IDataParameter>();
+                    var eansStkzTeilStatement = _HoleEansStkzTeilStatement(stkzListeBereinigt.Skip(anfang).Take(_MaxZeilen), eanParameter);
+                    // With an empty list the statement ends in "values " with no rows, the batch fails
+                    // and the catch below turns it into an error result.
+                    _FuehreStatementAus(serverparameter, anfang == 0 ? _SqlStatementAktualisiereArtikelSortimentskennzeichen : $"INSERT INTO {_Parameter} values ", eansStkzTeilStatement, eanParameter);
+                    anfang += _MaxZeilen;
+                } while (anfang < stkzListeBereinigt.Count);
 
             }
             catch (Exception e)
@@ -53,10 +64,10 @@ INSERT INTO ##sortean values ";
             return Ergebnis<string>.Erfolg(_Parameter);
         }
 
-        private void _FuehreStatementAus(ServerParameter serverparameter, string statement, IList<IDataParameter> eanParameter)
+        private void _FuehreStatementAus(ServerParameter serverparameter, string anfangsstatement, string statement, IList<IDataParameter> eanParameter)
         {
             // The row list holds only parameter names, so values never enter the SQL text.
-            var gesamtstatement = _SqlStatementAktualisiereArtikelSortimentskennzeichen + statement;
+            var gesamtstatement = anfangsstatement + statement;
             var parameterListe = new List<IDataParameter>
                 {
                     Abfragen.ErzeugeParameter("@Mandant", serverparameter.Mandant)
