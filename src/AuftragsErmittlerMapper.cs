@@ -63,7 +63,7 @@ namespace ElvoNex.Datenzugriff
             _ErstelleAuftrag(datensatz);
             if (_AktuellerAuftrag == null) { return null; }
             _ErstelleAuftragsposition(datensatz);
-            _ErstelleAuftragemenge(datensatz);
+            _ErstelleAuftragsmenge(datensatz);
 
             // The base class therefore receives null for every row.
             return null;
@@ -121,7 +121,7 @@ namespace ElvoNex.Datenzugriff
         /// <summary>
         /// Every row yields one quantity under the current position.
         /// </summary>
-        private void _ErstelleAuftragemenge(IDataRecord datensatz)
+        private void _ErstelleAuftragsmenge(IDataRecord datensatz)
         {
             _AktuellePosition.Auftragsmengen.Add(ErzeugeAuftragsmengeAus(datensatz));
         }

@@ -18,13 +18,13 @@ namespace ElvoNex.Datenzugriff
 		/// </summary>
 		public Edex ErmittleNaechsteWiederholungen(ServerParameter serverParameter, int bestNr, int keyLief)
 		{
-			var DbParameter = new IDataParameter[]
+			var dbParameter = new IDataParameter[]
 			                  {
 			                  	Abfragen.ErzeugeParameter("@Mandant", serverParameter.Mandant),
 			                  	Abfragen.ErzeugeParameter("@KeyLief", keyLief),
 			                  	Abfragen.ErzeugeParameter("@BestNr", bestNr)
 			                  };
-			var result = _FuehreSqlStatementAus(serverParameter, DbParameter, _SqlSelectNaechsteWdhSpaltenWerte);
+			var result = _FuehreSqlStatementAus(serverParameter, dbParameter, _SqlSelectNaechsteWdhSpaltenWerte);
 
 			// The SQL joins two single-row aggregates, so exactly one row comes back and First()
 			// does not throw on an empty table.

@@ -17,7 +17,7 @@ namespace ElvoNex.Datenzugriff
         /// the base statements.
         /// </summary>
         private string _SqlSelectPassendeGroessengaenge;
-        private string _GibtEsDenGroessengang;
+        private string _SqlGibtEsDenGroessengang;
 
         protected override
         void _DefiniereZusaetzlicheSqlStatements()
@@ -33,7 +33,7 @@ ORDER BY frgg_gg, frgg_refgg, frgg_herkunft
 ";
 			// TOP 1 suffices because only existence is asked, not how many positions the scale
 			// has.
-			_GibtEsDenGroessengang = @"SELECT TOP 1 frgg_gg FROM dbo.frgg WHERE frgg_gg = @FrggGg";            
+			_SqlGibtEsDenGroessengang = @"SELECT TOP 1 frgg_gg FROM dbo.frgg WHERE frgg_gg = @FrggGg";            
         }
 
         protected override
@@ -140,7 +140,7 @@ UPDATE dbo.frgg
 			IDataParameter[] llParameterListe = { 
 										Abfragen.ErzeugeParameter("@FrggGg", groessengang)
 									};
-			var ergebnis = Abfragen.ErmittleWertAusStatement(serverParameter, _GibtEsDenGroessengang, llParameterListe, CommandType.Text);
+			var ergebnis = Abfragen.ErmittleWertAusStatement(serverParameter, _SqlGibtEsDenGroessengang, llParameterListe, CommandType.Text);
 		// Any returned value means at least one row exists; a missing row yields null.
 		return ergebnis != null;
 		}

@@ -10,6 +10,6 @@ namespace ElvoNex.Datenzugriff
         /// <summary>
         /// Ermittelt den DES.ADV zu der übergebenen Iln und der Dokument Id.
         /// </summary>
-        DesAdv HoleFuer(ServerParameter parameter, string lieferantenIln, string dokomentId);
+        DesAdv HoleFuer(ServerParameter parameter, string lieferantenIln, string dokumentId);
     }
 }

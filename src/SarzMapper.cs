@@ -109,20 +109,20 @@ namespace ElvoNex.Datenzugriff
         /// <returns>Das Datenobjekt.</returns>
         public override Sarz ErzeugeDatenObjektAus( IDataRecord datensatz )
         {
-            Sarz am = new Sarz();
+            Sarz ergebnis = new Sarz();
 
-            am.sarz_key_wart = _ErmittleWert<Int32>(datensatz, "sarz_key_wart");
-            am.sarz_ean = _ErmittleWert<String>(datensatz, "sarz_ean");
+            ergebnis.sarz_key_wart = _ErmittleWert<Int32>(datensatz, "sarz_key_wart");
+            ergebnis.sarz_ean = _ErmittleWert<String>(datensatz, "sarz_ean");
             // The article key is nullable because a row stays unlinked until the assignment run
             // finds a matching barcode.
-            am.sarz_key_agru = _ErmittleWert<Int32?>(datensatz, "sarz_key_agru");
-            am.sarz_editdat = _ErmittleWert<DateTime>(datensatz, "sarz_editdat");
-            am.sarz_anlagedatum = _ErmittleWert<DateTime>(datensatz, "sarz_anlagedatum");
+            ergebnis.sarz_key_agru = _ErmittleWert<Int32?>(datensatz, "sarz_key_agru");
+            ergebnis.sarz_editdat = _ErmittleWert<DateTime>(datensatz, "sarz_editdat");
+            ergebnis.sarz_anlagedatum = _ErmittleWert<DateTime>(datensatz, "sarz_anlagedatum");
 
             // Rows read from the database are marked as changed, so a later save of this object
             // goes down the update path rather than the insert path.
-            am.Status = ElementStatus.Geaendert;
-            return am;
+            ergebnis.Status = ElementStatus.Geaendert;
+            return ergebnis;
         }
 
         /// <summary>

@@ -34,8 +34,8 @@ namespace ElvoNex.Datenzugriff
         // Private Felder
         // ==========================================================
         private String _SqlOrdneArtikelZu;
-        private String _SqlEntfeneWeitereEans;
-        private String _SqlEntfeneDoppelteEans;
+        private String _SqlEntferneWeitereEans;
+        private String _SqlEntferneDoppelteEans;
         private String _SqlSetzeArtikelStatus;
 
         // ==========================================================
@@ -72,11 +72,11 @@ namespace ElvoNex.Datenzugriff
             { return AktuelleFehlermeldungen; }
 
             // ggf. Zuordnung von SARZ Records zu AGRU-Sätzen entfernen (wenn der AGRU-Satz bereits einen Eintrag hat)
-            _FuehreStatementAus(_SqlEntfeneWeitereEans);
+            _FuehreStatementAus(_SqlEntferneWeitereEans);
             if (AktuelleFehlermeldungen != null && AktuelleFehlermeldungen.HatFehler())
             { return AktuelleFehlermeldungen; }
 
-            _FuehreStatementAus(_SqlEntfeneDoppelteEans);
+            _FuehreStatementAus(_SqlEntferneDoppelteEans);
             if (AktuelleFehlermeldungen != null && AktuelleFehlermeldungen.HatFehler())
             { return AktuelleFehlermeldungen; }
 
@@ -114,7 +114,7 @@ UPDATE DBO.SARZ SET SARZ_KEY_AGRU = AEAN_KEY_AGRU , SARZ_EDITDAT = GETDATE()
             // Keeps one linked barcode per showcase article. Example: showcase article 7 with
             // linked barcodes A and B keeps whichever one TOP 1 returns, and since there is no
             // ORDER BY, which one survives is not fixed.
-            _SqlEntfeneWeitereEans =
+            _SqlEntferneWeitereEans =
               @"
 DELETE FROM dbo.sarz
   WHERE SARZ_KEY_AGRU IS NOT NULL
@@ -126,7 +126,7 @@ DELETE FROM dbo.sarz
 
             // Runs after the barcode cleanup and keeps one showcase article per real article. Two
             // showcase articles that point to the same article lose all but one link.
-            _SqlEntfeneDoppelteEans =
+            _SqlEntferneDoppelteEans =
               @"
 DELETE FROM DBO.SARZ
  WHERE SARZ_KEY_AGRU IS NOT NULL

@@ -17,7 +17,7 @@ namespace ElvoNex.Datenzugriff.Edi
         /// Returned on success so the caller knows the name of the global temp table it can join
         /// against; one name per mapper, so that calls over other connections do not meet it.
         /// </summary>
-        private readonly string _Parameter = "##sortean" + Guid.NewGuid().ToString("N");
+        private readonly string _TemporaereTabelle = "##sortean" + Guid.NewGuid().ToString("N");
 
         /// <summary>
         /// SQL Server takes at most 1000 rows in one VALUES list.
@@ -31,9 +31,9 @@ namespace ElvoNex.Datenzugriff.Edi
             // The VALUES rows are appended later; a table left by an earlier call on the same
             // connection is dropped first.
             _SqlStatementAktualisiereArtikelSortimentskennzeichen = $@"
-DROP TABLE IF EXISTS {_Parameter};
-CREATE TABLE {_Parameter} (ean varchar(50), stkz varchar(6))
-INSERT INTO {_Parameter} values ";
+DROP TABLE IF EXISTS {_TemporaereTabelle};
+CREATE TABLE {_TemporaereTabelle} (ean varchar(50), stkz varchar(6))
+INSERT INTO {_TemporaereTabelle} values ";
         }
 
         ///  <see cref="IAttrStkzAktualisiererMapper"/>
@@ -51,7 +51,7 @@ INSERT INTO {_Parameter} values ";
                     var eansStkzTeilStatement = _HoleEansStkzTeilStatement(stkzListeBereinigt.Skip(anfang).Take(_MaxZeilen), eanParameter);
                     // With an empty list the statement ends in "values " with no rows, the batch fails
                     // and the catch below turns it into an error result.
-                    _FuehreStatementAus(serverparameter, anfang == 0 ? _SqlStatementAktualisiereArtikelSortimentskennzeichen : $"INSERT INTO {_Parameter} values ", eansStkzTeilStatement, eanParameter);
+                    _FuehreStatementAus(serverparameter, anfang == 0 ? _SqlStatementAktualisiereArtikelSortimentskennzeichen : $"INSERT INTO {_TemporaereTabelle} values ", eansStkzTeilStatement, eanParameter);
                     anfang += _MaxZeilen;
                 } while (anfang < stkzListeBereinigt.Count);
 
@@ -61,7 +61,7 @@ INSERT INTO {_Parameter} values ";
                 // Any failure, including SQL errors, is returned as a result instead of thrown.
                 return Ergebnis<string>.UnerwarteterFehler(new FehlerObjekt(e.Message));
             }
-            return Ergebnis<string>.Erfolg(_Parameter);
+            return Ergebnis<string>.Erfolg(_TemporaereTabelle);
         }
 
         private void _FuehreStatementAus(ServerParameter serverparameter, string anfangsstatement, string statement, IList<IDataParameter> eanParameter)
@@ -83,23 +83,23 @@ INSERT INTO {_Parameter} values ";
         /// </summary>
         private IEnumerable<StkzEan> _PruefeStkzAufLaenge(IList<StkzEan> eansMitStkz, string userId)
         {
-            var rueckgabeDarstellungFalscherStkz = false;
-            var meldungsumpfBeiFalschenStkz = "Artikel mit folgende Eans existiern nicht: ";
+            var falscheStkzEntfernt = false;
+            var meldungsrumpfBeiFalschenStkz = "Artikel mit folgende Eans existiern nicht: ";
             foreach (var stkzEan in eansMitStkz.ToList().Where(stkzEan => stkzEan.Stkz != null && stkzEan.Stkz.Length > 6))
             {
-                meldungsumpfBeiFalschenStkz += $"{stkzEan.Stkz}, ";
+                meldungsrumpfBeiFalschenStkz += $"{stkzEan.Stkz}, ";
                 eansMitStkz.Remove(stkzEan);
-                rueckgabeDarstellungFalscherStkz = true;
+                falscheStkzEntfernt = true;
             }
 
             // Strips the trailing ", " left by the loop, e.g. "a, b, " becomes "a, b".
-            var mitNichtZulaessigemStsSchlussKommaUndLeerzeichen = meldungsumpfBeiFalschenStkz.TrimEnd(new Char[] { ' ' });
-            meldungsumpfBeiFalschenStkz = mitNichtZulaessigemStsSchlussKommaUndLeerzeichen.TrimEnd(new Char[] { ',' });
+            var mitNichtZulaessigemStsSchlussKommaUndLeerzeichen = meldungsrumpfBeiFalschenStkz.TrimEnd(new Char[] { ' ' });
+            meldungsrumpfBeiFalschenStkz = mitNichtZulaessigemStsSchlussKommaUndLeerzeichen.TrimEnd(new Char[] { ',' });
 
             // Logs only when at least one entry was removed.
-            if (rueckgabeDarstellungFalscherStkz)
+            if (falscheStkzEntfernt)
             {
-                LogSchreiber.SchreibeLogEintrag(LogLevel.Fehler, meldungsumpfBeiFalschenStkz, userId, "TaskAusfuehrer");
+                LogSchreiber.SchreibeLogEintrag(LogLevel.Fehler, meldungsrumpfBeiFalschenStkz, userId, "TaskAusfuehrer");
             }
 
             return eansMitStkz;
