@@ -49,13 +49,12 @@ namespace ElvoNex.Datenzugriff
       Desk desk = _DeskMapper.ErzeugeDatenObjektAus(datensatz);
       Desp desp = _DespMapper.ErzeugeDatenObjektAus(datensatz);
 
-      DesAdv desadv = new DesAdv
+      return new DesAdv
       {
         AuftragsKopf = desk,
         AuftragsPositionen =
           new List<Desp>{desp}
       };
-      return desadv;
     }
 
     protected override void _DefiniereGenerierteSqlStatements()

@@ -66,8 +66,7 @@ namespace ElvoNex.Datenzugriff
                              Abfragen.ErzeugeParameter("@Mandant", parameter.Mandant),
                              Abfragen.ErzeugeParameter("@EdemFormat", edemFormat)
                          };
-            var resultMapList = _FuehreSqlStatementAus(parameter, parameterList, _SqlSelectFtpDatenFuer);
-            return resultMapList;
+            return _FuehreSqlStatementAus(parameter, parameterList, _SqlSelectFtpDatenFuer);
         }
         /// <summary>
         /// Reads every edem column, while both FTP queries return only a subset, such as edem_bez
@@ -106,13 +105,11 @@ namespace ElvoNex.Datenzugriff
         }
         protected override IDataParameter[] _ErstelleParameterListeFuerLoeschung(Edem element)
         {
-            var parameterList = new IDataParameter[0];
-            return parameterList;
+            return new IDataParameter[0];
         }
         protected override IDataParameter[] _ErstelleParameterListeFuerSpeicherung(Edem element)
         {
-            var parameterList = new IDataParameter[0];
-            return parameterList;
+            return new IDataParameter[0];
         }
 		protected override void _SetzeAktuelleFehlermeldungenFuer(Edem element)
         {

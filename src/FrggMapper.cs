@@ -96,25 +96,23 @@ UPDATE dbo.frgg
         protected override
         IDataParameter[] _ErstelleParameterListeFuerSpeicherung(Frgg element)
         {
-      IDataParameter[] llParameterListe = { 
+      return new IDataParameter[] { 
                 Abfragen.ErzeugeParameter("@FrggGg", element.frgg_gg),
         Abfragen.ErzeugeParameter("@FrggRefgg", element.frgg_refgg),
         Abfragen.ErzeugeParameter("@FrggPosRef", element.frgg_pos_ref),
         Abfragen.ErzeugeParameter("@FrggDruckgroesse", element.frgg_druckgroesse),
         Abfragen.ErzeugeParameter("@FrggHerkunft", element.frgg_herkunft)
         };
-      return llParameterListe;
         }
 
         protected override
         IDataParameter[] _ErstelleParameterListeFuerLoeschung(Frgg element)
         {
-      IDataParameter[] llParameterListe = { 
+      return new IDataParameter[] { 
                 Abfragen.ErzeugeParameter("@FrggGg", element.frgg_gg),
         Abfragen.ErzeugeParameter("@FrggRefgg", element.frgg_refgg),
         Abfragen.ErzeugeParameter("@FrggPosRef", element.frgg_pos_ref)
         };
-      return llParameterListe;
         }
 
         protected override

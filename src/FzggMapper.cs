@@ -64,24 +64,22 @@ namespace ElvoNex.Datenzugriff
         protected override
         IDataParameter[] _ErstelleParameterListeFuerSpeicherung(Fzgg element)
         {
-      IDataParameter[] llParameterListe = { 
+      return new IDataParameter[] { 
                 Abfragen.ErzeugeParameter("@FzggFedas", element.fzgg_fedas),
         Abfragen.ErzeugeParameter("@FzggRefgg", element.fzgg_refgg),
         Abfragen.ErzeugeParameter("@FzggAktiv", element.fzgg_aktiv),
         Abfragen.ErzeugeParameter("@FzggEditdat", element.fzgg_editdat),
         Abfragen.ErzeugeParameter("@FzggVersion", element.fzgg_version)
         };
-      return llParameterListe;
         }
 
         protected override
         IDataParameter[] _ErstelleParameterListeFuerLoeschung(Fzgg element)
         {
-      IDataParameter[] llParameterListe = { 
+      return new IDataParameter[] { 
                 Abfragen.ErzeugeParameter("@FzggFedas", element.fzgg_fedas),
         Abfragen.ErzeugeParameter("@FzggRefgg", element.fzgg_refgg)
         };
-      return llParameterListe;
         }
 
         protected override

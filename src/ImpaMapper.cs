@@ -94,7 +94,7 @@ namespace ElvoNex.Datenzugriff
         {
             // The same list serves both the insert and the update. Each name has to appear in both
             // statements, apart from unused extras.
-            var parameterList = new[] { 
+            return new[] { 
                         Abfragen.ErzeugeParameter("@ImpaMandant", element.impa_mandant), 
                         Abfragen.ErzeugeParameter("@ImpaKeyImpk", element.impa_key_impk), 
                         Abfragen.ErzeugeParameter("@ImpaKeyImpa", element.impa_key_impa), 
@@ -118,16 +118,14 @@ namespace ElvoNex.Datenzugriff
                         Abfragen.ErzeugeParameter("@ImpaStatus", element.impa_status), 
                         Abfragen.ErzeugeParameter("@ImpaEditor", element.impa_editor), 
                         Abfragen.ErzeugeParameter("@ImpaEditdat", element.impa_editdat) };
-            return parameterList;
         }
 
         protected override IDataParameter[] _ErstelleParameterListeFuerLoeschung(Impa element)
         {
-            var parameterList = new[] { 
+            return new[] { 
                         Abfragen.ErzeugeParameter("@ImpaMandant", element.impa_mandant), 
                         Abfragen.ErzeugeParameter("@ImpaKeyImpk", element.impa_key_impk), 
                         Abfragen.ErzeugeParameter("@ImpaKeyImpa", element.impa_key_impa) };
-            return parameterList;
         }
 
     	protected override void _SetzeAktuelleFehlermeldungenFuer(Impa element)

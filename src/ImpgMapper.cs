@@ -73,7 +73,7 @@ namespace ElvoNex.Datenzugriff
         {
             // Shared by insert and update. The names must match the @Impg… placeholders in both
             // statements.
-            var parameterList = new[] { 
+            return new[] { 
                         Abfragen.ErzeugeParameter("@ImpgMandant", element.impg_mandant), 
                         Abfragen.ErzeugeParameter("@ImpgKeyImpk", element.impg_key_impk), 
                         Abfragen.ErzeugeParameter("@ImpgKeyImpa", element.impg_key_impa), 
@@ -88,17 +88,15 @@ namespace ElvoNex.Datenzugriff
                         Abfragen.ErzeugeParameter("@ImpgStatus", element.impg_status), 
                         Abfragen.ErzeugeParameter("@ImpgEditor", element.impg_editor), 
                         Abfragen.ErzeugeParameter("@ImpgEditdat", element.impg_editdat) };
-            return parameterList;
         }
 
         protected override IDataParameter[] _ErstelleParameterListeFuerLoeschung(Impg element)
         {
-            var parameterList = new[] { 
+            return new[] { 
                         Abfragen.ErzeugeParameter("@ImpgMandant", element.impg_mandant), 
                         Abfragen.ErzeugeParameter("@ImpgKeyImpk", element.impg_key_impk), 
                         Abfragen.ErzeugeParameter("@ImpgKeyImpa", element.impg_key_impa), 
                         Abfragen.ErzeugeParameter("@ImpgKeyImpg", element.impg_key_impg) };
-            return parameterList;
         }
 
     	protected override void _SetzeAktuelleFehlermeldungenFuer(Impg element)

@@ -86,7 +86,7 @@ namespace ElvoNex.Datenzugriff
         {
       // Names must match the placeholders in the insert and update statements exactly; an unused
       // or missing name fails at execution, not here.
-      IDataParameter[] llParameterListe = { 
+      return new IDataParameter[] { 
                 Abfragen.ErzeugeParameter("@ImpkMandant", element.impk_mandant),
         Abfragen.ErzeugeParameter("@ImpkKeyImpk", element.impk_key_impk),
         Abfragen.ErzeugeParameter("@ImpkFormat", element.impk_format),
@@ -100,18 +100,16 @@ namespace ElvoNex.Datenzugriff
         Abfragen.ErzeugeParameter("@ImpkEditor", element.impk_editor),
         Abfragen.ErzeugeParameter("@ImpkEditdat", element.impk_editdat)
         };
-      return llParameterListe;
         }
 
         protected override
         IDataParameter[] _ErstelleParameterListeFuerLoeschung(Impk element)
         {
       // Delete needs only the two key columns, matching the WHERE clause of the delete statement.
-      IDataParameter[] llParameterListe = { 
+      return new IDataParameter[] { 
                 Abfragen.ErzeugeParameter("@ImpkMandant", element.impk_mandant),
         Abfragen.ErzeugeParameter("@ImpkKeyImpk", element.impk_key_impk)
         };
-      return llParameterListe;
         }
 
         protected override

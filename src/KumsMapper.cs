@@ -78,7 +78,7 @@ namespace ElvoNex.Datenzugriff
         IDataParameter[] _ErstelleParameterListeFuerSpeicherung(Kums element)
         {
       // Nullable status is passed as is; how null becomes DBNull depends on the parameter helper.
-      IDataParameter[] llParameterListe = { 
+      return new IDataParameter[] { 
                 Abfragen.ErzeugeParameter("@KumsKategorie", element.kums_kategorie),
         Abfragen.ErzeugeParameter("@KumsImpBez", element.kums_imp_bez),
         Abfragen.ErzeugeParameter("@KumsImpArt", element.kums_imp_art),
@@ -90,20 +90,18 @@ namespace ElvoNex.Datenzugriff
         Abfragen.ErzeugeParameter("@KumsEditdat", element.kums_editdat),
         Abfragen.ErzeugeParameter("@KumsEditor", element.kums_editor)
         };
-      return llParameterListe;
         }
 
         protected override
         IDataParameter[] _ErstelleParameterListeFuerLoeschung(Kums element)
         {
-      IDataParameter[] llParameterListe = { 
+      return new IDataParameter[] { 
                 Abfragen.ErzeugeParameter("@KumsKategorie", element.kums_kategorie),
         Abfragen.ErzeugeParameter("@KumsImpBez", element.kums_imp_bez),
         Abfragen.ErzeugeParameter("@KumsImpArt", element.kums_imp_art),
         Abfragen.ErzeugeParameter("@KumsKeyDimk", element.kums_key_dimk),
         Abfragen.ErzeugeParameter("@KumsMandant", element.kums_mandant)
         };
-      return llParameterListe;
         }
 
         protected override

@@ -91,7 +91,7 @@ namespace ElvoNex.Datenzugriff
         IDataParameter[] _ErstelleParameterListeFuerSpeicherung(Mail element)
         {
       // Parameter order follows the insert column list; names, not positions, bind the values.
-      IDataParameter[] llParameterListe = { 
+      return new IDataParameter[] { 
                 Abfragen.ErzeugeParameter("@MailMail", element.mail_mail),
         Abfragen.ErzeugeParameter("@MailMandant", element.mail_mandant),
         Abfragen.ErzeugeParameter("@MailServer", element.mail_server),
@@ -109,18 +109,16 @@ namespace ElvoNex.Datenzugriff
         Abfragen.ErzeugeParameter("@MailToken", element.mail_token),
         Abfragen.ErzeugeParameter("@MailPort", element.mail_port)
         };
-      return llParameterListe;
         }
 
         protected override
         IDataParameter[] _ErstelleParameterListeFuerLoeschung(Mail element)
         {
       // Delete needs only mail_mail and mail_mandant, the same pair as the single-row select.
-      IDataParameter[] llParameterListe = { 
+      return new IDataParameter[] { 
                 Abfragen.ErzeugeParameter("@MailMail", element.mail_mail),
         Abfragen.ErzeugeParameter("@MailMandant", element.mail_mandant)
         };
-      return llParameterListe;
         }
 
         protected override

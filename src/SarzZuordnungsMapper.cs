@@ -92,8 +92,7 @@ namespace ElvoNex.Datenzugriff
         /// <param name="sqlStatement">Das SqlStatement</param>
         private void _FuehreStatementAus(String sqlStatement)
         {
-            IDataParameter[] parameterListe = null;
-            Abfragen.FuehreStatementAus(_ServerParameter, sqlStatement, parameterListe, CommandType.Text);
+            Abfragen.FuehreStatementAus(_ServerParameter, sqlStatement, null, CommandType.Text);
         }
 
         /// <summary>

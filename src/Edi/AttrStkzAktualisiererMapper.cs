@@ -67,14 +67,12 @@ INSERT INTO {_TemporaereTabelle} values ";
         private void _FuehreStatementAus(ServerParameter serverparameter, string anfangsstatement, string statement, IList<IDataParameter> eanParameter)
         {
             // The row list holds only parameter names, so values never enter the SQL text.
-            var gesamtstatement = anfangsstatement + statement;
             var parameterListe = new List<IDataParameter>
                 {
                     Abfragen.ErzeugeParameter("@Mandant", serverparameter.Mandant)
                 };
             parameterListe.AddRange(eanParameter);
-            IDataParameter[] parameter = parameterListe.ToArray();
-            Abfragen.FuehreStatementAus(serverparameter, gesamtstatement, parameter);
+            Abfragen.FuehreStatementAus(serverparameter, anfangsstatement + statement, parameterListe.ToArray());
         }
 
         /// <summary>
@@ -93,8 +91,7 @@ INSERT INTO {_TemporaereTabelle} values ";
             }
 
             // Strips the trailing ", " left by the loop, e.g. "a, b, " becomes "a, b".
-            var mitNichtZulaessigemStsSchlussKommaUndLeerzeichen = meldungsrumpfBeiFalschenStkz.TrimEnd(new Char[] { ' ' });
-            meldungsrumpfBeiFalschenStkz = mitNichtZulaessigemStsSchlussKommaUndLeerzeichen.TrimEnd(new Char[] { ',' });
+            meldungsrumpfBeiFalschenStkz = meldungsrumpfBeiFalschenStkz.TrimEnd(new Char[] { ' ' }).TrimEnd(new Char[] { ',' });
 
             // Logs only when at least one entry was removed.
             if (falscheStkzEntfernt)
@@ -113,16 +110,13 @@ INSERT INTO {_TemporaereTabelle} values ";
             {
                 var stkzElement = $"(@Ean{index}, @Stkz{index}), ";
                 // Null values are sent as empty strings.
-                eanParameter.Add(Abfragen.ErzeugeParameter($"@Ean{index}", (object)stkzEan.Ean ?? string.Empty));
+                eanParameter.Add(Abfragen.ErzeugeParameter($"@Ean{index}", stkzEan.Ean ?? string.Empty));
                 eanParameter.Add(Abfragen.ErzeugeParameter($"@Stkz{index}", stkzEan.Stkz ?? string.Empty));
                 rueckgabebereitung += stkzElement;
                 index++;
             }
 
-            var mitNichtZulaessigemSchlussKommaUndLeerzeichen = rueckgabebereitung.TrimEnd(new Char[] { ' ' });
-            rueckgabebereitung = mitNichtZulaessigemSchlussKommaUndLeerzeichen.TrimEnd(new Char[] { ',' });
-
-            return rueckgabebereitung;
+            return rueckgabebereitung.TrimEnd(new Char[] { ' ' }).TrimEnd(new Char[] { ',' });
         }
 
         protected override void _PruefeSchluesselFelder(IAbbildung element)
