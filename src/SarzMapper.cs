@@ -37,7 +37,7 @@ namespace ElvoNex.Datenzugriff
                                               "AND sarz_key_agru > 0";
 
             // Replaces the generated plain INSERT only if this method runs after
-            // _DefiniereGenerierteSqlStatements; otherwise the plain INSERT at line 80 wins. The
+            // _DefiniereGenerierteSqlStatements; otherwise the plain INSERT there wins. The
             // IF NOT EXISTS makes a repeated save of the same article key and barcode a no-op
             // instead of a key conflict.
             _SqlInsert =
